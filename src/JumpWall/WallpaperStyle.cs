@@ -1,0 +1,19 @@
+using Microsoft.Win32;
+
+namespace JumpWall
+{
+    /// <summary>
+    /// Represents the way which is wallpaper is displayed.
+    /// </summary>
+    public enum WallpaperStyle
+    {
+      /// <summary>
+      /// Setting Style writes these members to the registry through the mapping below.
+      /// </summary>
+      Filled,
+      Fit,
+      Stretched,
+      Tiled,
+      Centered
+    }
+}
