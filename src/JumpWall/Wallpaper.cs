@@ -8,7 +8,7 @@ namespace JumpWall
   /// Reads and writes the desktop background through SystemParametersInfo and the current user's
   /// desktop registry key.
   /// </summary>
-  class Wallpaper : IDisposable
+  public class Wallpaper : IDisposable
   {
     // File path of the currently displayed wallpaper.
     public string Path

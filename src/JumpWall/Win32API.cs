@@ -8,7 +8,7 @@ namespace JumpWall
   /// </summary>
   class Win32API
   {
-    [DllImport("user32.dll", CharSet = CharSet.Auto)]
+    [DllImport("user32.dll", CharSet = CharSet.Unicode)]
     public static extern int SystemParametersInfo(
       int    uAction,
       int    uParam,
