@@ -36,8 +36,15 @@ namespace JumpWallman
         if (wallpaperger.IsSingleColor)
         {
           // Restores the picture saved by the last switch to plain colour; if that file no longer
-          // exists the Path setter throws and nothing here catches it.
-          wallpaperger.Path = presentWallpaperger;
+          // exists the ArgumentException is only printed, and the jump list is still rebuilt.
+          try
+          {
+            wallpaperger.Path = presentWallpaperger;
+          }
+          catch (Exception exception)
+          {
+            Console.WriteLine(exception.Message);
+          }
         }
         else
         {
@@ -144,7 +151,8 @@ namespace JumpWallman
           Title              = Path.GetFileName(wallpaper),
           ApplicationPath    = appPath,
           IconResourcePath   = wallpaper,
-          Arguments          = wallpaper,
+          // Quoted, since Windows splits a task's arguments at spaces.
+          Arguments          = "\"" + wallpaper + "\"",
           CustomCategory     = "履歴"
         });
 
