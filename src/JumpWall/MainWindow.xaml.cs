@@ -39,6 +39,7 @@ namespace JumpWall
                 appIcon.Handle,
                 System.Windows.Int32Rect.Empty,
                 BitmapSizeOptions.FromEmptyOptions());
+            appIcon.Dispose();
 
             // コピーライトを取得する
             string copyright = "-";

@@ -96,6 +96,7 @@ namespace JumpWall
             registryKey.SetValue("TileWallpaper",   "0");
             break;
         }
+        registryKey.Close();
 
         // Re-applies the current path so the system picks up the new registry style straight away.
         Win32API.SystemParametersInfo(
@@ -111,29 +112,30 @@ namespace JumpWall
 
       get
       {
-        RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop", true);
-
-        // TileWallpaper equal to 1 means Tiled whatever WallpaperStyle says, so it is checked
-        // first.
-        if (Convert.ToInt32(registryKey.GetValue("TileWallpaper", 0)) == 1)
+        using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop", true))
         {
-          return WallpaperStyle.Tiled;
-        }
+          // TileWallpaper equal to 1 means Tiled whatever WallpaperStyle says, so it is checked
+          // first.
+          if (Convert.ToInt32(registryKey.GetValue("TileWallpaper", 0)) == 1)
+          {
+            return WallpaperStyle.Tiled;
+          }
 
-        switch (Convert.ToInt32(registryKey.GetValue("WallpaperStyle")))
-        {
-          case 10:
-            return WallpaperStyle.Filled;
-          case 6:
-            return WallpaperStyle.Fit;
-          case 2:
-            return WallpaperStyle.Stretched;
-          case 0:
-            return WallpaperStyle.Centered;
-        }
+          switch (Convert.ToInt32(registryKey.GetValue("WallpaperStyle")))
+          {
+            case 10:
+              return WallpaperStyle.Filled;
+            case 6:
+              return WallpaperStyle.Fit;
+            case 2:
+              return WallpaperStyle.Stretched;
+            case 0:
+              return WallpaperStyle.Centered;
+          }
 
-        // Unknown or missing WallpaperStyle values are reported as Filled.
-        return WallpaperStyle.Filled;
+          // Unknown or missing WallpaperStyle values are reported as Filled.
+          return WallpaperStyle.Filled;
+        }
       }
     }
 

@@ -18,8 +18,9 @@ namespace JumpWall.Tests
     readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
     readonly StringCollection history = new StringCollection();
     readonly Wallpaper wallpaper = new Wallpaper();
-    // Windows always has this key; Mono's registry gets it here.
-    readonly RegistryKey desktop = Registry.CurrentUser.CreateSubKey("Control Panel\\Desktop");
+    // Windows always has this key; Mono's registry gets it here. Opened afresh at each use, since
+    // under Mono closing one key of a path, as Wallpaper.Style does, closes every other one too.
+    RegistryKey desktop => Registry.CurrentUser.CreateSubKey("Control Panel\\Desktop");
 
     public WallpaperTests()
     {
