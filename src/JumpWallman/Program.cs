@@ -11,7 +11,7 @@ namespace JumpWallman
     [STAThread]
     public static void Main(string[] args)
     {
-      JumpWall.Wallpaper wallpaperger = new JumpWall.Wallpaper();
+      JumpWall.Wallpaper wallpaper = new JumpWall.Wallpaper();
 
       // When the background screen image changes, add it to history and rearrange it.
       var history = Properties.Settings.Default.History;
@@ -20,26 +20,26 @@ namespace JumpWallman
       if (history == null) history = new System.Collections.Specialized.StringCollection();
       // Recording on PathChanging stores the picture being replaced, and on PathChanged the new
       // one, so both ends of a switch enter the history.
-      wallpaperger.PathChanging += (_, __) => MemoryCurrentWallpaper(wallpaperger, history);
-      wallpaperger.PathChanged += (_, __) => MemoryCurrentWallpaper(wallpaperger, history);
-      wallpaperger.StyleChanged += (_, __) => MemoryCurrentWallpaper(wallpaperger, history);
+      wallpaper.PathChanging += (_, __) => MemoryCurrentWallpaper(wallpaper, history);
+      wallpaper.PathChanged += (_, __) => MemoryCurrentWallpaper(wallpaper, history);
+      wallpaper.StyleChanged += (_, __) => MemoryCurrentWallpaper(wallpaper, history);
 
       // Toggle the wallpaper if no argument is given.
       if (Environment.GetCommandLineArgs().Length < 2)
       {
         // The picture path is read before any change, because switching to a plain colour makes
         // the live path empty.
-        var presentWallpaper    = wallpaperger.Path;
+        var presentWallpaper    = wallpaper.Path;
         var presentWallpaperger = Properties.Settings.Default.Path;
 
         // Toggle wallpaper>/<solid colored
-        if (wallpaperger.IsSingleColor)
+        if (wallpaper.IsSingleColor)
         {
           // Restores the picture saved by the last switch to plain colour; if that file no longer
           // exists the ArgumentException is only printed, and the jump list is still rebuilt.
           try
           {
-            wallpaperger.Path = presentWallpaperger;
+            wallpaper.Path = presentWallpaperger;
           }
           catch (Exception exception)
           {
@@ -52,7 +52,7 @@ namespace JumpWallman
           // no picture to restore.
           Properties.Settings.Default.Path = presentWallpaper;
           Properties.Settings.Default.Save();
-          wallpaperger.Path = string.Empty;
+          wallpaper.Path = string.Empty;
         }
 
         // Add entry of this application to JumpList and exit.
@@ -71,26 +71,26 @@ namespace JumpWallman
             application.Run(new JumpWall.MainWindow());
             return;
           case "/filled":
-            wallpaperger.Style = JumpWall.WallpaperStyle.Filled;
+            wallpaper.Style = JumpWall.WallpaperStyle.Filled;
             break;
           case "/fit":
-            wallpaperger.Style = JumpWall.WallpaperStyle.Fit;
+            wallpaper.Style = JumpWall.WallpaperStyle.Fit;
             break;
           case "/stretched":
-            wallpaperger.Style = JumpWall.WallpaperStyle.Stretched;
+            wallpaper.Style = JumpWall.WallpaperStyle.Stretched;
             break;
           case "/tiled":
-            wallpaperger.Style = JumpWall.WallpaperStyle.Tiled;
+            wallpaper.Style = JumpWall.WallpaperStyle.Tiled;
             break;
           case "/centered":
-            wallpaperger.Style = JumpWall.WallpaperStyle.Centered;
+            wallpaper.Style = JumpWall.WallpaperStyle.Centered;
             break;
           default:
             // Any argument that is not a switch is taken as a picture path; a missing file raises
             // ArgumentException, which is only printed, and the jump list is still rebuilt.
             try
             {
-              wallpaperger.Path = arg;
+              wallpaper.Path = arg;
             }
             catch (Exception exception)
             {
@@ -107,12 +107,12 @@ namespace JumpWallman
     /// <summary>
     /// The function in charge of the memorization processing by PathChanged and StyleChanged event.
     /// </summary>
-    /// <param name="wallpaperger">Wallpaperger object.</param>
+    /// <param name="wallpaper">Wallpaper object.</param>
     /// <param name="history">Wallpaper history collection.</param>
-    static void MemoryCurrentWallpaper(JumpWall.Wallpaper wallpaperger, System.Collections.Specialized.StringCollection history)
+    static void MemoryCurrentWallpaper(JumpWall.Wallpaper wallpaper, System.Collections.Specialized.StringCollection history)
     {
       // Ignore wallpaper-resetting.
-      var path = wallpaperger.Path;
+      var path = wallpaper.Path;
       // An empty path means a plain-colour background and is never stored as history.
       if (path == string.Empty) return;
 
