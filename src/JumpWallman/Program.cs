@@ -27,19 +27,14 @@ namespace JumpWallman
       // Toggle the wallpaper if no argument is given.
       if (Environment.GetCommandLineArgs().Length < 2)
       {
-        // The picture path is read before any change, because switching to a plain colour makes
-        // the live path empty.
-        var presentWallpaper    = wallpaper.Path;
-        var presentWallpaperger = Properties.Settings.Default.Path;
-
-        // Toggle wallpaper>/<solid colored
+        // Toggle between the picture and a plain colour.
         if (wallpaper.IsSingleColor)
         {
           // Restores the picture saved by the last switch to plain colour; if that file no longer
           // exists the ArgumentException is only printed, and the jump list is still rebuilt.
           try
           {
-            wallpaper.Path = presentWallpaperger;
+            wallpaper.Path = Properties.Settings.Default.Path;
           }
           catch (Exception exception)
           {
@@ -50,7 +45,7 @@ namespace JumpWallman
         {
           // The current picture is saved before clearing, otherwise the next bare run would have
           // no picture to restore.
-          Properties.Settings.Default.Path = presentWallpaper;
+          Properties.Settings.Default.Path = wallpaper.Path;
           Properties.Settings.Default.Save();
           wallpaper.Path = string.Empty;
         }
