@@ -8,7 +8,7 @@ namespace JumpWall
     public enum WallpaperStyle
     {
       /// <summary>
-      /// Setting Style writes these members to the registry through the mapping below.
+      /// Setting Wallpaper.Style writes these members to the registry through its mapping.
       /// </summary>
       Filled,
       Fit,

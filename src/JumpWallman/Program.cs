@@ -140,7 +140,7 @@ namespace JumpWallman
 
       var appPath = Environment.GetCommandLineArgs()[0];
 
-      // Add to JampList items that corresponds to history of background screen.
+      // Add to JumpList items that corresponds to history of background screen.
       foreach (string wallpaper in history)
         jumpList.JumpItems.Add(new JumpTask {
           Title              = Path.GetFileName(wallpaper),
