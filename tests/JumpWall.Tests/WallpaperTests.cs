@@ -18,8 +18,8 @@ namespace JumpWall.Tests
     readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
     readonly StringCollection history = new StringCollection();
     readonly Wallpaper wallpaper = new Wallpaper();
-    // Windows always has this key; Mono's registry gets it here. Opened afresh at each use, since
-    // under Mono closing one key of a path, as Wallpaper.Style does, closes every other one too.
+    // Opened afresh at each use, since under Mono closing one key of a path, as Wallpaper.Style
+    // does, closes every other one too.
     RegistryKey desktop => Registry.CurrentUser.CreateSubKey("Control Panel\\Desktop");
 
     public WallpaperTests()
@@ -30,6 +30,8 @@ namespace JumpWall.Tests
       wallpaper.PathChanging += record;
       wallpaper.PathChanged += record;
       wallpaper.StyleChanged += record;
+      // Windows always has this key; Mono's registry gets it here.
+      desktop.Close();
       // Each test starts from a plain colour, set with no event, so that nothing is recorded.
       wallpaper.IsSingleColor = true;
     }
